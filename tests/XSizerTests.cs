@@ -106,5 +106,54 @@ namespace DrasaRel.ResizeLib.Tests
 				Assert.Equal(new Rectangle(40, 60, 160, 48), button.Bounds);
 			}
 		}
+
+		[Fact]
+		public void NothingMovesWhileDisabledAndTheNextResizeScalesAgain()
+		{
+			using (ExampleForm form = ShownExample())
+			{
+				Size size = form.ClientSize;
+				Rectangle[] before = ControlsOf(form).Select(c => c.Bounds).ToArray();
+
+				form.xSizer1.Enabled = false;
+				Scale(form, size, 2);
+				Assert.Equal(before, ControlsOf(form).Select(c => c.Bounds));
+
+				form.xSizer1.Enabled = true;
+				Scale(form, size, 3);
+				Assert.Equal(before.Select(r => Times(r, 3)), ControlsOf(form).Select(c => c.Bounds));
+			}
+		}
+
+		[Fact]
+		public void ARemovedControlStaysPutAndIsMeasuredAfreshWhenAddedBack()
+		{
+			using (ExampleForm form = ShownExample())
+			{
+				Size size = form.ClientSize;
+				Rectangle before = form.button1.Bounds;
+
+				form.Controls.Remove(form.button1);
+				Scale(form, size, 2);
+				Assert.Equal(before, form.button1.Bounds);
+
+				form.button1.Bounds = new Rectangle(40, 200, 100, 60);
+				form.Controls.Add(form.button1);
+				form.ClientSize = size;
+				Assert.Equal(new Rectangle(20, 100, 50, 30), form.button1.Bounds);
+				form.button1.Dispose();
+			}
+		}
+
+		[Fact]
+		public void ResizeReadsBackWhatWasSet()
+		{
+			using (ExampleForm form = ShownExample())
+			{
+				form.xSizer1.SetResize(form.panel1, false);
+				Assert.False(form.xSizer1.GetResize(form.panel1));
+				Assert.True(form.xSizer1.GetResize(new Button()));
+			}
+		}
 	}
 }

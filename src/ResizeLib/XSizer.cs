@@ -501,12 +501,13 @@ namespace DrasaRel.ResizeLib
 		}
 
 		/// <summary>
-		/// Provider getter for the Resize extender property; the stored per-container flag is not
-		/// read here.
+		/// Provider getter for the Resize extender property: the per-container flag that SetResize
+		/// stored, true where none was set.
 		/// </summary>
 		public bool GetResize(Control container)
 		{
-			return true;
+			ContainerProperties props = (ContainerProperties) containerProperties[container];
+			return props == null || props.enabled;
 		}
 
 		/// <summary>
@@ -578,10 +579,10 @@ namespace DrasaRel.ResizeLib
 
 		private void ControlsRemovedToContainer(object sender, ControlEventArgs e)
 		{
-			UnbindControl(e.Control);
+			UnbindControl((Control) sender, e.Control);
 		}
 
-		private void UnbindControl(Control control)
+		private void UnbindControl(Control container, Control control)
 		{
 			// Removals caused by resizing are ignored so the stored measurements survive the pass.
 			if (this.inLayout)
@@ -591,7 +592,7 @@ namespace DrasaRel.ResizeLib
 			{
 				// The removed control's ResizeInfo is dropped; re-adding it measures it afresh
 				// from its bounds at that time.
-				IDictionary controlSizes = GetControlSizes(control.Parent);
+				IDictionary controlSizes = GetControlSizes(container);
 				if (controlSizes == null)
 				{
 					return;
@@ -622,7 +623,7 @@ namespace DrasaRel.ResizeLib
 
 		private void OnContainerLayout(object sender, LayoutEventArgs e)
 		{
-			if (((ContainerProperties) GetContainerProperties((Control) sender)).enabled) 
+			if (this.enabled && ((ContainerProperties) GetContainerProperties((Control) sender)).enabled) 
 			{
 				OnLayout(sender, e);
 			}
