@@ -104,6 +104,23 @@ namespace DrasaRel.ResizeLib.Tests
 
 				Scale(parent, parent.ClientSize, 2);
 				Assert.Equal(new Rectangle(40, 60, 160, 48), button.Bounds);
+
+				// Activating children again binds each of them once, and Dispose lets them go.
+				Form other = new Form();
+				other.MdiParent = parent;
+				other.Show();
+				child.Activate();
+				int resizes = 0;
+				sizer.BeforeResize += delegate(object sender, BeforeResizeEventArgs e)
+				{
+					resizes += e.Control == button ? 1 : 0;
+				};
+				child.PerformLayout();
+				Assert.Equal(1, resizes);
+
+				sizer.Dispose();
+				Scale(parent, new Size(200, 150), 1);
+				Assert.Equal(new Rectangle(40, 60, 160, 48), button.Bounds);
 			}
 		}
 

@@ -23,6 +23,7 @@ namespace DrasaRel.ResizeLib
 		{
 			DrasaRel.About.XsizerAboutForm frm=new XsizerAboutForm();
 			frm.ShowDialog();
+			frm.Dispose();
 		}
 	}
 }

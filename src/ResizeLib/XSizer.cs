@@ -537,7 +537,7 @@ namespace DrasaRel.ResizeLib
 			{				
 				return;
 			}
-			if (container != null) 
+			if (container != null && !listeningTo.Contains(container)) 
 			{
 				// Only the keys are used, as a set of subscribed containers.
 				listeningTo[container] = null;
