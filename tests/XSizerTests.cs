@@ -119,7 +119,7 @@ namespace DrasaRel.ResizeLib.Tests
 				Assert.Equal(1, resizes);
 
 				sizer.Dispose();
-				Scale(parent, new Size(200, 150), 1);
+				parent.ClientSize = new Size(200, 150);
 				Assert.Equal(new Rectangle(40, 60, 160, 48), button.Bounds);
 			}
 		}
