@@ -86,7 +86,7 @@ namespace DrasaRel.ResizeLib
 				{
 					// Font size per pixel of width. Example: a 9pt font on a 90px wide control
 					// gives 0.1, so a 180px width suggests 18pt.
-					percentFontWidth = ((float)child.Font.Size / (float)child.Width); 
+					percentFontWidth = child.Font.Size / child.Width;
 				}
 				else
 				{
@@ -96,7 +96,7 @@ namespace DrasaRel.ResizeLib
 				{
 					// Font size per pixel of height. Example: 9pt on an 18px high control gives
 					// 0.5, so 36px suggests 18pt.
-					percentFontSize = ((float)child.Font.Size / (float)child.Height); 
+					percentFontSize = child.Font.Size / child.Height;
 				}				
 				else
 				{
@@ -131,13 +131,11 @@ namespace DrasaRel.ResizeLib
 						float width = 0;
 						float height = 0;
 		
-						float newX = 0;
-						float newY = 0;
 						float newHeight = 0;
 						float newWidth = 0;
 
-						width = (float)container.ClientSize.Width;
-						height = (float)container.ClientSize.Height;
+						width = container.ClientSize.Width;
+						height = container.ClientSize.Height;
 
 						// calculate scaling
 						newWidth = width * percentWidth;
@@ -279,8 +277,8 @@ namespace DrasaRel.ResizeLib
 
 				//calc the  font size using percentage of control width
 				//and percentage using height - we will use the smaller 
-				widthSize = (float)(percentFontWidth * ctrlWidth); 
-				heightSize = (float)(percentFontSize * ctrlHeight); 
+				widthSize = percentFontWidth * ctrlWidth; 
+				heightSize = percentFontSize * ctrlHeight; 
 
 				//safety check that neither font is == 0;
 				if (widthSize <= 0)
@@ -310,10 +308,9 @@ namespace DrasaRel.ResizeLib
 			///for debugging purposes
 			public override string ToString()
 			{
-				string val =  string.Format("{{{0}, {1}, {2}, {3}, {4}, {5}, {6}}}",
+				return string.Format("{{{0}, {1}, {2}, {3}, {4}, {5}, {6}}}",
 					width, percentX, percentY, percentWidth, percentHeight,
 					location, size);
-				return val;
 			}
 		}
 
