@@ -546,7 +546,7 @@ namespace DrasaRel.ResizeLib
 		protected virtual void OnBindContainer(Control container)
 		{
 			container.ControlAdded += new ControlEventHandler(ControlsAddedToContainer);
-			container.ControlRemoved += new ControlEventHandler(ControlsRemovedToContainer);
+			container.ControlRemoved += new ControlEventHandler(ControlsRemovedFromContainer);
 			foreach (Control control in container.Controls) {
 				BindControl(control);
 			}
@@ -574,7 +574,7 @@ namespace DrasaRel.ResizeLib
 			}
 		}
 
-		private void ControlsRemovedToContainer(object sender, ControlEventArgs e)
+		private void ControlsRemovedFromContainer(object sender, ControlEventArgs e)
 		{
 			UnbindControl((Control) sender, e.Control);
 		}
@@ -615,7 +615,7 @@ namespace DrasaRel.ResizeLib
 		protected virtual void OnUnbindContainer(Control container)
 		{
 			container.ControlAdded -= new ControlEventHandler(ControlsAddedToContainer);
-			container.ControlRemoved -= new ControlEventHandler(ControlsRemovedToContainer);
+			container.ControlRemoved -= new ControlEventHandler(ControlsRemovedFromContainer);
 		}
 
 		private void OnContainerLayout(object sender, LayoutEventArgs e)
