@@ -163,7 +163,7 @@ namespace DrasaRel.About
 			this.purchaseButton.Name = "purchaseButton";
 			this.purchaseButton.TabIndex = 2;
 			this.purchaseButton.Text = "&Purchase";
-			this.purchaseButton.Click += new System.EventHandler(this.purhaseButton_Click);
+			this.purchaseButton.Click += new System.EventHandler(this.purchaseButton_Click);
 			// 
 			// XsizerAboutForm
 			// 
@@ -198,7 +198,7 @@ namespace DrasaRel.About
 			Process.Start(targetURL);		
 		}
 
-		private void purhaseButton_Click(object sender, System.EventArgs e)
+		private void purchaseButton_Click(object sender, System.EventArgs e)
 		{
 			string targetURL = "http://www.product-site.example/order.aspx";
 			Process.Start(targetURL);
